@@ -1,4 +1,4 @@
-// Plain stand-in for the CAD host: the API members src/ calls, on a drawing in memory, and a host program.
+// Plain stand-in for the CAD host: the API src/ calls, on a drawing in memory, and a host program.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +9,7 @@ using Autodesk.AutoCAD.Runtime;
 
 namespace Autodesk.AutoCAD.Geometry
 {
-    // Imported by src/; a namespace needs a type to exist.
+    // src/ imports it; a namespace needs a type to exist.
     internal class Unused { }
 }
 

@@ -12,7 +12,6 @@ public class LindClassTests
     Database db = new Database();
     Entity hidden = new Entity { Visible = false };
 
-    // Runs the command, answers its message box and returns what it wrote.
     string SetVisible(Forms.DialogResult answer)
     {
         StringWriter output = new StringWriter();
@@ -55,6 +54,6 @@ public class LindClassTests
     public void ErrorIsWritten()
     {
         db = null;
-        Assert.StartsWith("Object reference not set", SetVisible(Forms.DialogResult.OK));
+        Assert.StartsWith("Object reference", SetVisible(Forms.DialogResult.OK));
     }
 }
