@@ -38,10 +38,10 @@ namespace ClassLibrary
                 // Any answer other than OK, including closing the dialog, cancels the command.
                 if (System.Windows.Forms.MessageBox.Show("Proceed to set all entities in the drawing to visible?", "Set visible", System.Windows.Forms.MessageBoxButtons.OKCancel) != System.Windows.Forms.DialogResult.OK)
                     return;
-                Database acDoc = Application.DocumentManager.MdiActiveDocument.Database;
-                List<ObjectId> ids = GetIdsInModelSpace(acDoc);
+                Database db = Application.DocumentManager.MdiActiveDocument.Database;
+                List<ObjectId> ids = GetIdsInModelSpace(db);
                 int counter = 0;
-                using (Transaction trans = acDoc.TransactionManager.StartTransaction())
+                using (Transaction trans = db.TransactionManager.StartTransaction())
                 {
                     foreach (ObjectId id in ids)
                     {
